@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Gamemanager : MonoBehaviour
+{
+    [Header("Level name")]
+    public string levelName;
+
+    [Header("Score")]
+    [SerializeField]
+    private UI_Score Ui_s;
+
+    void Start()
+    {
+        Ui_s = GameObject.Find("Canvas").GetComponent<UI_Score>();
+
+    }
+
+    void Update()
+    {
+        // GetKey is true on every frame the key is held, so this repeats while R is down.
+        if (Input.GetKey(KeyCode.R))
+        {
+            SceneManager.LoadScene(levelName);
+            Ui_s.ChangeBackScore();
+        }
+        if (Input.GetKey(KeyCode.Escape))
+        {
+            // Quit has no effect inside the Unity editor.
+            Application.Quit();
+        }
+    }
+}
