@@ -1,8 +1,6 @@
-// The start: does the host's part. It builds the level, feeds input read from standard input
-// and runs the frames.
+// The start, in the host's place: builds the level, feeds input from standard input, runs frames.
 using System;
 using System.Globalization;
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,7 +18,7 @@ public static class Program
         while (!quit && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#") || !Hold(words.Skip(1).ToArray()))
+            if (words.Length == 0 || words[0].StartsWith("#") || !Hold(words[1..]))
                 continue;
             string status = "";
             for (int i = int.Parse(words[0]); i > 0 && !quit; i--)
@@ -40,7 +38,7 @@ public static class Program
                 Input.mouseX = float.Parse(word.Substring(7), CultureInfo.InvariantCulture);
             else if (word.StartsWith("MouseY="))
                 Input.mouseY = float.Parse(word.Substring(7), CultureInfo.InvariantCulture);
-            else if (Enum.TryParse(word, out KeyCode key) && Enum.IsDefined(key))
+            else if (Enum.TryParse(word, out KeyCode key))
                 Input.held.Add(key);
             else
             {
@@ -51,7 +49,7 @@ public static class Program
         return true;
     }
 
-    // Runs one frame; tells the player's position and the score texts as the frame left them.
+    // Runs a frame; tells the player and score as the frame left them.
     static string Frame()
     {
         Transform player = GameObject.Find("Player").transform;
@@ -64,8 +62,8 @@ public static class Program
     public static void BuildLevel()
     {
         UI_Score ui = new GameObject("Canvas").AddComponent<UI_Score>();
-        ui.score_text = Child(ui.gameObject, "ScoreText").AddComponent<TMP_Text>();
-        ui.scoreGameover_text = Child(ui.gameObject, "GameoverText").AddComponent<TMP_Text>();
+        ui.score_text = Place("ScoreText", Vector3.zero, ui.gameObject).AddComponent<TMP_Text>();
+        ui.scoreGameover_text = Place("GameoverText", Vector3.zero, ui.gameObject).AddComponent<TMP_Text>();
 
         AudioController audio = new GameObject("Audio").AddComponent<AudioController>();
         audio.pop_sound = audio.gameObject.AddComponent<AudioSource>();
@@ -73,7 +71,7 @@ public static class Program
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.AddComponent<CharacterController>();
         PlayerMovement movement = player.AddComponent<PlayerMovement>();
-        movement.playerCamera = Child(player, "Camera").AddComponent<Camera>();
+        movement.playerCamera = Place("Camera", Vector3.zero, player).AddComponent<Camera>();
         movement.playerAnim = player.AddComponent<Animator>();
         movement.jump_sound = player.AddComponent<AudioSource>();
         player.AddComponent<DeathOnTouch>().levelName = "Level";
@@ -95,17 +93,12 @@ public static class Program
         spawner.spawnDelay = 4;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child;
-    }
-
-    static GameObject Place(string name, Vector3 position)
+    static GameObject Place(string name, Vector3 position, GameObject parent = null)
     {
         GameObject obj = new GameObject(name);
         obj.transform.position = position;
+        if (parent != null)
+            obj.transform.parent = parent.transform;
         return obj;
     }
 
@@ -118,7 +111,7 @@ public static class Program
 
     static GameObject Bubble(string name, Vector3 start, Vector3 end)
     {
-        GameObject bubble = Trigger(name, start);
+        GameObject bubble = Trigger(name, end);
         bubble.GetComponent<Collider>().radius = 1;
         Moving_Platform platform = bubble.AddComponent<Moving_Platform>();
         platform.points = new[] { Place("Waypoint", start).transform, Place("Waypoint", end).transform };
@@ -128,7 +121,7 @@ public static class Program
         platform.timer = 1;
         bubble.AddComponent<ParentPlatform>();
         bubble.AddComponent<BubblePop>();
-        GameObject model = Child(bubble, "BubbleModel");
+        GameObject model = Place("BubbleModel", end, bubble);
         model.AddComponent<Animator>();
         model.AddComponent<Bubble_Animation>();
         return bubble;

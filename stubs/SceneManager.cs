@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene loading: a scene is rebuilt by the level builder registered under its name.
+// Stand-in for Unity's scene loading: the level builder of that name builds the scene again.
 using System;
 
 namespace UnityEngine.SceneManagement;
@@ -10,6 +10,6 @@ public static class SceneManager
         if (Engine.Levels.ContainsKey(sceneName))
             Engine.levelToLoad = sceneName;
         else
-            Console.Error.WriteLine($"Scene '{sceneName}' couldn't be loaded: no level is registered under that name");
+            Console.Error.WriteLine($"no level named '{sceneName}' to load");
     }
 }

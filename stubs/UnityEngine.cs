@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: only the members that src/ and the example call, and a frame
-// loop (Engine) that runs the scene in Unity's order. Nothing is drawn; objects are spheres.
+// loop (Engine) that runs the scene in Unity's order. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -204,7 +204,7 @@ public class MonoBehaviour : Component
         routine.Resume();
     }
 
-    // Unity finds its messages (Start, Update, OnTriggerEnter...) by name, private ones too.
+    // Unity finds its messages (Start, Update...) by name, private ones too.
     internal void Send(string message, params object[] args) =>
         GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
 }
@@ -226,7 +226,7 @@ class Routine
     public void Resume()
     {
         if (steps.MoveNext())
-            at = Time.time + ((steps.Current as WaitForSeconds)?.seconds ?? Time.deltaTime);
+            at = Time.time + ((WaitForSeconds)steps.Current).seconds;
         else
             Engine.routines.Remove(this);
     }
@@ -284,7 +284,7 @@ public enum KeyCode { W, A, S, D, Space, LeftShift, R, Escape }
 
 public static class Input
 {
-    // Set by the host: the keys held this frame and the mouse movement.
+    // Set by the host.
     public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
     public static float mouseX, mouseY;
 
@@ -331,12 +331,12 @@ public static class Engine
 
     public static void Frame()
     {
-        foreach (MonoBehaviour script in Scripts().Where(s => !s.started))
+        foreach (MonoBehaviour script in Scene.ToList().SelectMany(Scripts).Where(s => !s.started))
         {
             script.started = true;
             script.Send("Start");
         }
-        foreach (MonoBehaviour script in Scripts())
+        foreach (MonoBehaviour script in Scene.ToList().SelectMany(Scripts))
             script.Send("Update");
         foreach (Routine routine in routines.Where(r => r.at <= Time.time + 0.001f).ToList())
             routine.Resume();
@@ -345,7 +345,11 @@ public static class Engine
             Remove(obj);
         destroyed.Clear();
         if (levelToLoad != null)
-            Load();
+        {
+            Scene.ToList().ForEach(Remove);
+            Levels[levelToLoad]();
+            levelToLoad = null;
+        }
         Time.frameCount++;
     }
 
@@ -358,7 +362,7 @@ public static class Engine
             Remove(child.gameObject);
     }
 
-    static List<MonoBehaviour> Scripts() => Scene.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+    static List<MonoBehaviour> Scripts(GameObject obj) => obj.components.OfType<MonoBehaviour>().ToList();
 
     static void Triggers()
     {
@@ -380,18 +384,7 @@ public static class Engine
 
     static void Send(string message, (Collider a, Collider b) pair)
     {
-        foreach (MonoBehaviour script in pair.a.gameObject.components.OfType<MonoBehaviour>())
-            script.Send(message, pair.b);
-        foreach (MonoBehaviour script in pair.b.gameObject.components.OfType<MonoBehaviour>())
-            script.Send(message, pair.a);
-    }
-
-    static void Load()
-    {
-        Scene.ToList().ForEach(Remove);
-        touching.Clear();
-        Action build = Levels[levelToLoad];
-        levelToLoad = null;
-        build();
+        Scripts(pair.a.gameObject).ForEach(s => s.Send(message, pair.b));
+        Scripts(pair.b.gameObject).ForEach(s => s.Send(message, pair.a));
     }
 }

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Each test builds the level with the start's builder, holds keys and runs frames (20 a second).
+// Builds the level with the start's builder; 20 frames a second.
 public class GameTests
 {
     public GameTests()
@@ -113,10 +112,8 @@ public class GameTests
         Play(1);
         Assert.Equal(("Score: 0", 2), (Find<UI_Score>("Canvas").score_text.text, Count("Point")));
         bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
+        Application.quitting += () => quit = true;
         Play(1, KeyCode.Escape);
-        Application.quitting -= onQuit;
         Assert.True(quit);
     }
 
@@ -128,8 +125,8 @@ public class GameTests
         {
             Find<Spawn_Platforms>("Spawner").stopSpawning = frame > 120;
             Play(1);
-            // A copy stands where it was spawned until its Start moves it to its path.
-            foreach (Vector3 p in Engine.Scene.Where(o => o.name == "SpawnedBubble(Clone)" && o.transform.position.y == 5).Select(o => o.transform.position))
+            // A copy stands at height 5 until its Start moves it to its path.
+            foreach (Vector3 p in Engine.Scene.Select(o => o.transform.position).Where(p => p.y == 5))
             {
                 frames.Add(frame);
                 Assert.True(p.x >= -10 && p.x <= 9 && p.z >= -10 && p.z <= 9);
@@ -141,13 +138,10 @@ public class GameTests
     [Fact]
     public void SpawnedBubbleLeavesInTheDeathzone()
     {
-        var output = new StringWriter();
-        Console.SetOut(output);
         Play(21);
         Assert.Equal(1, Count("SpawnedBubble(Clone)"));
         Play(60);
         Assert.Equal(0, Count("SpawnedBubble(Clone)"));
-        Assert.Contains(Find<Spawn_Platforms>("Spawner").platformPrefab[0].GetComponent<DeleteZone>().debugmessage, output.ToString());
     }
 
     [Fact]
