@@ -62,8 +62,8 @@ public static class Program
     public static void BuildLevel()
     {
         UI_Score ui = new GameObject("Canvas").AddComponent<UI_Score>();
-        ui.score_text = Place("ScoreText", Vector3.zero, ui.gameObject).AddComponent<TMP_Text>();
-        ui.scoreGameover_text = Place("GameoverText", Vector3.zero, ui.gameObject).AddComponent<TMP_Text>();
+        ui.score_text = new GameObject("ScoreText").AddComponent<TMP_Text>();
+        ui.scoreGameover_text = new GameObject("GameoverText").AddComponent<TMP_Text>();
 
         AudioController audio = new GameObject("Audio").AddComponent<AudioController>();
         audio.pop_sound = audio.gameObject.AddComponent<AudioSource>();
@@ -71,7 +71,7 @@ public static class Program
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.AddComponent<CharacterController>();
         PlayerMovement movement = player.AddComponent<PlayerMovement>();
-        movement.playerCamera = Place("Camera", Vector3.zero, player).AddComponent<Camera>();
+        movement.playerCamera = new GameObject("Camera").AddComponent<Camera>();
         movement.playerAnim = player.AddComponent<Animator>();
         movement.jump_sound = player.AddComponent<AudioSource>();
         player.AddComponent<DeathOnTouch>().levelName = "Level";

@@ -23,6 +23,7 @@ public class BubblePop : MonoBehaviour
             Debug.Log("Sound play");
             //play sound
             AC.BubblePop();
+            enabled = false;
         }
 
     }    

@@ -18,8 +18,7 @@ public class Gamemanager : MonoBehaviour
 
     void Update()
     {
-        // GetKey is true on every frame the key is held, so this repeats while R is down.
-        if (Input.GetKey(KeyCode.R))
+        if (Input.GetKeyDown(KeyCode.R))
         {
             SceneManager.LoadScene(levelName);
             Ui_s.ChangeBackScore();

@@ -40,23 +40,20 @@ public class Moving_Platform : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Arriving within 0.01 units of point_B stops movement and advances index i.
+        // Arriving within 0.01 units of point_B advances index i and makes points[i] the next point_B.
         if (Vector3.Distance(transform.position, point_B.position) < 0.01f)
         {
-            canMove = false;
             // At either end the direction flips and i steps back inward, so with 4 points index 3
             // goes to 2.
             if (i == points.Length - 1)
             {
                 reverse = true;
                 i--;
-                return;
             }
             else if(i == 0)
             {
                 reverse = false;
                 i++;
-                return;
             }
 
             else if(reverse)
@@ -68,6 +65,7 @@ public class Moving_Platform : MonoBehaviour
             {
                 i++;
             }
+            point_B = points[i];
         }
 
         if (canMove)

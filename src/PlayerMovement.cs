@@ -107,6 +107,11 @@ public class PlayerMovement : MonoBehaviour
             moveDirection.y -= gravity * Time.deltaTime;
             playerAnim.SetBool("IsJumping", false);
             IsJumping = false;
+            playerAnim.SetBool("IsGrounded", false);
+            IsGrounded = false;
+        }
+        else
+        {
             playerAnim.SetBool("IsGrounded", true);
             IsGrounded = true;
         }

@@ -95,7 +95,6 @@ public class Object
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         GameObject copy = original.Copy();
-        copy.name = original.name + "(Clone)";
         copy.transform.position = position;
         copy.transform.rotation = rotation;
         return copy;
@@ -127,9 +126,6 @@ public class GameObject : Object
 
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-    public T GetComponentInChildren<T>() where T : Component =>
-        GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
-
     internal GameObject Copy()
     {
         var copy = new GameObject(name) { tag = tag };
@@ -148,7 +144,8 @@ public class Component : Object
     public string tag => gameObject.tag;
 
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-    public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
+    public T GetComponentInChildren<T>() where T : Component =>
+        GetComponent<T>() ?? transform.children.Select(c => c.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
     internal Component CopyTo(GameObject owner)
     {
@@ -177,6 +174,7 @@ public class Transform : Component
 
 public class MonoBehaviour : Component
 {
+    public bool enabled = true;
     internal bool started;
 
     public void StartCoroutine(IEnumerator routine) => StartRoutine(routine, null);
@@ -287,8 +285,11 @@ public static class Input
     // Set by the host.
     public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
     public static float mouseX, mouseY;
+    internal static HashSet<KeyCode> last = new HashSet<KeyCode>();
 
     public static bool GetKey(KeyCode key) => held.Contains(key);
+
+    public static bool GetKeyDown(KeyCode key) => GetKey(key) && !last.Contains(key);
 
     public static bool GetButton(string buttonName) => buttonName == "Jump" && GetKey(KeyCode.Space);
 
@@ -336,7 +337,7 @@ public static class Engine
             script.started = true;
             script.Send("Start");
         }
-        foreach (MonoBehaviour script in Scene.ToList().SelectMany(Scripts))
+        foreach (MonoBehaviour script in Scene.ToList().SelectMany(Scripts).Where(s => s.enabled))
             script.Send("Update");
         foreach (Routine routine in routines.Where(r => r.at <= Time.time + 0.001f).ToList())
             routine.Resume();
@@ -350,6 +351,7 @@ public static class Engine
             Levels[levelToLoad]();
             levelToLoad = null;
         }
+        Input.last = Input.held.ToHashSet();
         Time.frameCount++;
     }
 
@@ -374,7 +376,7 @@ public static class Engine
                     now.Add((colliders[i], colliders[j]));
         foreach (var pair in now.Except(touching))
             Send("OnTriggerEnter", pair);
-        foreach (var pair in touching.Except(now).Where(p => colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
+        foreach (var pair in touching.Except(now))
             Send("OnTriggerExit", pair);
         touching = now;
     }

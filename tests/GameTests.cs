@@ -51,13 +51,15 @@ public class GameTests
     }
 
     [Fact]
-    public void BubbleMovesFromStartPointToPointBAndStops()
+    public void BubbleMovesFromStartPointToPointBAndBack()
     {
         Moving_Platform bubble = Find<Moving_Platform>("Bubble");
         Play(1);
         Assert.Equal(bubble.points[bubble.startPoint].position.y + bubble.start_speed * Time.deltaTime, bubble.transform.position.y, 3);
-        Play(60);
+        Play(40);
         Assert.Equal(bubble.point_B.position, bubble.transform.position);
+        Play(40);
+        Assert.Equal(bubble.points[bubble.startPoint].position, bubble.transform.position);
     }
 
     [Fact]
@@ -74,8 +76,11 @@ public class GameTests
         Play(19);
         Assert.False(bubble.Player_On || bubble.popbubble);
         Play(2);
-        Assert.True(bubble.popbubble && Find<AudioSource>("Audio").isPlaying);
+        AudioSource pop = Find<AudioSource>("Audio");
+        Assert.True(bubble.popbubble && pop.isPlaying);
+        pop.isPlaying = false;
         Play(38);
+        Assert.False(pop.isPlaying); // one pop, not one a frame
         Assert.Equal(1, Count("Bubble"));
         Play(1);
         Assert.Equal(0, Count("Bubble"));
@@ -139,9 +144,9 @@ public class GameTests
     public void SpawnedBubbleLeavesInTheDeathzone()
     {
         Play(21);
-        Assert.Equal(1, Count("SpawnedBubble(Clone)"));
+        Assert.Equal(1, Count("SpawnedBubble"));
         Play(60);
-        Assert.Equal(0, Count("SpawnedBubble(Clone)"));
+        Assert.Equal(0, Count("SpawnedBubble"));
     }
 
     [Fact]
@@ -151,11 +156,11 @@ public class GameTests
         Collider stranger = new GameObject("Stranger").AddComponent<Collider>();
         stranger.isTrigger = true;
         Play(21);
-        foreach (string name in new[] { "Point", "Bubble", "Player", "SpawnedBubble(Clone)" })
+        foreach (string name in new[] { "Point", "Bubble", "Player", "SpawnedBubble" })
         {
             stranger.transform.position = GameObject.Find(name).transform.position;
             Play(1);
         }
-        Assert.Equal((2, false, player, 1), (Count("Point"), Find<Moving_Platform>("Bubble").Player_On, GameObject.Find("Player"), Count("SpawnedBubble(Clone)")));
+        Assert.Equal((2, false, player, 1), (Count("Point"), Find<Moving_Platform>("Bubble").Player_On, GameObject.Find("Player"), Count("SpawnedBubble")));
     }
 }
